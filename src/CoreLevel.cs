@@ -263,6 +263,8 @@ public class CoreLevel : MonoBehaviour
     public void LoadHV(BotIA bot,BotHojaDeVida bothojaVida)
     {
          this.botSeleccionado = bot;
+         FotoHV.sprite = bot.GetFotoPerfilHV();
+         NombreHV.text = bot.Getnombre();
          LoadDataHV(bothojaVida.getHV());
     }
     private void VariablesBot(BotIA bot,BotHojaDeVida botHV)

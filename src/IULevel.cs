@@ -261,6 +261,7 @@ public class IULevel : MonoBehaviour {
 		if (gameObject.GetComponent<CoreLevel>().isActiveAndEnabled){
 			CuentaAtrasAlarma();		
 		}		
+		PassNoticie();
 		AlertaRiesgoAni();		
 	}
 
@@ -509,7 +510,7 @@ public class IULevel : MonoBehaviour {
 		}
 
 		string ArraJoin="";
-		for (int i = IDRiesgos;
+		for (int i = 0;
 			i < x.Length; i++) {
 			ArraJoin+=x[i];
 			if (i < x.Length-1 )

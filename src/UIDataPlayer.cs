@@ -136,6 +136,7 @@ public class UIDataPlayer : MonoBehaviour
             {
                 if (!BloqueoImagenes[a].enabled)
                 {
+                    precintencia.SetActualNivelCursando(a);
                     controlEcenas.LoadNivel("Nivel0");
                 }
                 else
