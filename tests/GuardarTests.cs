@@ -34,7 +34,7 @@ public class GuardarTests
     [Fact]
     public void UnTiempoPeorNoReemplazaAlMejorYUnNivelPerdidoSeRecarga()
     {
-        Nivel(0, ("Nivel", "3"), ("SERVIDOR", ""));
+        Nivel(0, ("Nivel", "3"));
         var iu = C<IULevel>();
         Frames(50);
         iu.SetClientes(3000);

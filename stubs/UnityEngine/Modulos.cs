@@ -53,7 +53,6 @@ namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f;
         Vector3? destino;
         public Vector3 destination { get => destino ?? transform.position; set => destino = value; }
 
@@ -62,7 +61,7 @@ namespace UnityEngine.AI
         {
             if (destino == null) return;
             Vector3 d = destino.Value - transform.position;
-            float paso = speed * Time.deltaTime;
+            float paso = 3.5f * Time.deltaTime;
             if (d.magnitude < 0.0001f || paso == 0) return;
             transform.eulerAngles = new Vector3(0, MathF.Atan2(d.x, d.z) * 180 / MathF.PI, 0);
             transform.position = d.magnitude <= paso ? destino.Value : transform.position + d * (paso / d.magnitude);
@@ -121,7 +120,7 @@ namespace UnityEngine.Networking
         Task<HttpResponseMessage> tarea;
         public string error;
         public DownloadHandler downloadHandler = new DownloadHandler();
-        public bool isDone;
+        bool hecho;
 
         public static UnityWebRequest Post(string url, WWWForm form) => new UnityWebRequest { url = url, form = form };
 
@@ -133,7 +132,7 @@ namespace UnityEngine.Networking
 
         internal bool Terminar()
         {
-            if (isDone) return true;
+            if (hecho) return true;
             try
             {
                 var respuesta = tarea.GetAwaiter().GetResult();
@@ -141,7 +140,7 @@ namespace UnityEngine.Networking
                 if (!respuesta.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)respuesta.StatusCode;
             }
             catch (Exception e) { error = e.Message; }
-            return isDone = true;
+            return hecho = true;
         }
 
         public void Dispose() { }

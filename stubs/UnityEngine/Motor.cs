@@ -60,7 +60,7 @@ namespace UnityEngine
             foreach (var h in go.transform.hijos.ToList()) Despertar(h.gameObject);
         }
 
-        public static void Mensaje(object c, string nombre, params object[] args)
+        internal static void Mensaje(object c, string nombre, params object[] args)
         {
             var clave = (c.GetType(), nombre);
             if (!metodos.TryGetValue(clave, out var m))

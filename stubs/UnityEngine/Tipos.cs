@@ -24,7 +24,6 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
     }
 
     /// <summary>Keeps its Euler angles: nothing in the code composes rotations.</summary>
@@ -57,7 +56,7 @@ namespace UnityEngine
         static System.Random azar = new System.Random();
         public static void InitState(int semilla) => azar = new System.Random(semilla);
         public static int Range(int min, int max) => max <= min ? min : azar.Next(min, max);
-        public static float Range(float min, float max) => min + (float)azar.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + azar.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min);
     }
 
     public static class Time
