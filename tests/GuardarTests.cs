@@ -67,7 +67,7 @@ public class GuardarTests
     static void Responder(int aciertos)
     {
         var core = C<CoreLevel>();
-        var examen = SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Examen.json")));
+        var examen = C<PreguntasJson>().GetJsonExamen();
         for (int p = 0; p < 5; p++)
         {
             var pregunta = Enumerable.Range(0, examen.Count).Select(i => examen[i]).First(q => q["Pregunta"] + "" == core.ExamenText[0].text);

@@ -51,7 +51,7 @@ public class NivelTests
         Assert.Single(caja.GetBotEnEcena());
         Frames(200, () => caja.GetBotEnEcena().Count == 3);
         Assert.Equal(3, caja.GetBotEnEcena().Count);
-        var datos = SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Preguntas.json")))[0][0];
+        var datos = C<PreguntasJson>().GetJsonPreguntas()[0][0];
         for (int i = 0; i < 3; i++)
         {
             var bot = Bot(i);
@@ -181,7 +181,7 @@ public class NivelTests
         Nivel(2);
         var iu = C<IULevel>();
         Assert.True(iu.panelNoticias.activeSelf);
-        var noticias = SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Preguntas.json")))[2]["NOTICIA"];
+        var noticias = C<PreguntasJson>().GetJsonPreguntas()[2]["NOTICIA"];
         Assert.Equal(noticias[2] + "", iu.textNoticia.text);
         float x = iu.rectTransformNoticia.anchoredPosition.x;
         Frames(10);
