@@ -26,7 +26,7 @@ public static class Program
         foreach (var l in Motor.Pantalla()) Console.WriteLine("  " + l);
     }
 
-    /// <summary>One command: frames N, click X Y, button Clase.Metodo [argumento].</summary>
+    /// <summary>One command: frames N, click X Y, button Clase.Metodo [argumento], slider Clase.campo valor.</summary>
     public static void Ejecutar(string linea)
     {
         string[] p = linea.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -49,8 +49,14 @@ public static class Program
                 try { m.Invoke(c, args); }
                 catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
                 break;
+            case "slider":
+                string[] cf = p[1].Split('.');
+                Component o = Motor.Componente(cf[0]);
+                if (o?.GetType().GetField(cf[1])?.GetValue(o) is UnityEngine.UI.Slider s) s.value = float.Parse(p[2], CultureInfo.InvariantCulture);
+                else Console.WriteLine("no hay " + p[1]);
+                break;
             default:
-                Console.WriteLine("comandos: frames N, click X Y, button Clase.Metodo [argumento], quit");
+                Console.WriteLine("comandos: frames N, click X Y, button Clase.Metodo [argumento], slider Clase.campo valor, quit");
                 break;
         }
     }

@@ -42,6 +42,17 @@ public static class Juego
         for (int i = 0; i < n && !(hasta?.Invoke() ?? false); i++) Motor.Frame();
     }
 
+    /// <summary>Runs a command and gives what it printed.</summary>
+    public static string Salida(string comando)
+    {
+        var salida = new StringWriter();
+        var antes = Console.Out;
+        Console.SetOut(salida);
+        Program.Ejecutar(comando);
+        Console.SetOut(antes);
+        return salida.ToString();
+    }
+
     /// <summary>The server stand-in, on a free port of this machine, once for all tests.</summary>
     public static void ConServidor()
     {

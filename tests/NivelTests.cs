@@ -207,22 +207,19 @@ public class NivelTests
         Program.Ejecutar("button CoreLevel.AudioMuteEfectos");
         Assert.True(core.AudioFX.mute && core.AudioFX2.mute);
         Assert.Equal("IUSpriteEfectos0", core.IUButonEfectos.sprite.name);
-        core.MusicVolume.value = 0.4f;
+        Program.Ejecutar("slider CoreLevel.MusicVolume 0.4");
         Frames(1);
         Assert.Equal(0.4f, core.GetComponent<AudioSource>().volume);
         Assert.Equal(0.4f, core.AudioFX2.volume);
+        Program.Ejecutar("button CoreLevel.AudioMuteEfectos");
+        Assert.Contains("suena ClipsFX0 (volumen 0.4)", Salida("button CoreLevel.PlaySound 0"));
     }
 
     [Fact]
     public void ElGlosarioAbreSuDireccion()
     {
         Nivel(0);
-        var salida = new StringWriter();
-        var antes = Console.Out;
-        Console.SetOut(salida);
-        Program.Ejecutar("button CoreLevel.IrPDF");
-        Console.SetOut(antes);
-        Assert.Contains("glosario.pdf", salida.ToString());
+        Assert.Contains("glosario.pdf", Salida("button CoreLevel.IrPDF"));
     }
 
     [Fact]

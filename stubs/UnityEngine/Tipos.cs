@@ -194,7 +194,7 @@ namespace UnityEngine
         public AudioClip clip;
         public void Play()
         {
-            if (!mute) Console.WriteLine("suena " + clip?.name);
+            if (!mute) Console.WriteLine("suena " + clip?.name + (volume < 1 ? " (volumen " + volume.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")" : ""));
         }
     }
 
