@@ -63,10 +63,10 @@ public class AdminSkin : MonoBehaviour
 
 
     private Material Cabeza(int idbot) {
-		// The set-0 copy is returned only when idbot is outside 0 to 4, because every case
-		// replaces it with a shared pool entry. Integer Random.Range excludes its top, so a pool
+		// The set-0 copy is made and returned only when idbot is outside 0 to 4; every case
+		// returns a shared pool entry. Integer Random.Range excludes its top, so a pool
 		// of 3 gives index 0, 1 or 2. An empty pool gives index 0 and fails.
-		Material Group=new Material(CabezaTipo0[0]);
+		Material Group;
         switch (idbot) {
                 case 0:
                     Group =CabezaTipo0[UnityEngine.Random.Range(0,CabezaTipo0.Length)];
@@ -83,6 +83,9 @@ public class AdminSkin : MonoBehaviour
                 case 4:
                     Group=CabezaTipo4[UnityEngine.Random.Range(0,CabezaTipo4.Length)];
                     break;			
+                default:
+                    Group=new Material(CabezaTipo0[0]);
+                    break;
         }
 			
 
@@ -93,7 +96,7 @@ public class AdminSkin : MonoBehaviour
 	private Material Tronco(int idbot) {
 		// Uses the same scheme as Cabeza: a set-0 copy for an unknown idbot, and otherwise one
 		// random entry of that set's torso pool.
-		Material Group=new Material(TroncoTipo0[0]);
+		Material Group;
 
 		switch (idbot) {
                 case 0:
@@ -111,6 +114,9 @@ public class AdminSkin : MonoBehaviour
                 case 4:
                     Group=TroncoTipo4[UnityEngine.Random.Range(0,TroncoTipo4.Length)];
                     break;			
+                default:
+                    Group=new Material(TroncoTipo0[0]);
+                    break;
         }
 			
 
@@ -158,7 +164,7 @@ public class AdminSkin : MonoBehaviour
 
 	private Material GetPantalon(int idbot) {
 		// BotSkin applies this one material to both legs.
-		Material Group=new Material(PantalonTipo0[0]);
+		Material Group;
 
 		switch (idbot) {
                 case 0:
@@ -176,6 +182,9 @@ public class AdminSkin : MonoBehaviour
                 case 4:
                     Group=PantalonTipo4[UnityEngine.Random.Range(0,PantalonTipo4.Length)];
                     break;			
+                default:
+                    Group=new Material(PantalonTipo0[0]);
+                    break;
         }
 			
 
@@ -184,7 +193,7 @@ public class AdminSkin : MonoBehaviour
 
 	private Material GetZapatos(int idbot) {
 		// BotSkin applies this one material to both feet.
-		Material Group=new Material(ZapatoTipo0[0]);
+		Material Group;
 		switch (idbot) {
                 case 0:
                     Group=ZapatoTipo0[UnityEngine.Random.Range(0,ZapatoTipo0.Length)];
@@ -201,6 +210,9 @@ public class AdminSkin : MonoBehaviour
                 case 4:
                     Group=ZapatoTipo4[UnityEngine.Random.Range(0,ZapatoTipo4.Length)];
                     break;			
+                default:
+                    Group=new Material(ZapatoTipo0[0]);
+                    break;
         }
 			
 

@@ -21,10 +21,6 @@ public class UIDataPlayer : MonoBehaviour
         {
             Nombre.text = "" + precintencia.GetNombre();
         }
-        else
-        {
-            Nombre.text = "Demo";
-        }
         RefreshUINivel();
         PanelInstruciones();
     }

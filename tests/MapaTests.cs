@@ -14,6 +14,11 @@ public class MapaTests
         Assert.Equal(new[] { "SpriteGano0", "SpriteGano1" }, new[] { ui.BloqueoImagenes[0].sprite.name, ui.BloqueoImagenes[1].sprite.name });
         Assert.Equal(new[] { true, true, false, true, true, true, true }, System.Array.ConvertAll(ui.BloqueoImagenes, i => i.enabled));
         Assert.Equal("Candado", ui.BloqueoImagenes[3].sprite.name);
+
+        ui.Nombre = null;
+        PlayerPrefs.SetString("Nivel", "35,40,50");
+        ui.Start();
+        Assert.Equal("SpriteGano2", ui.BloqueoImagenes[2].sprite.name);
     }
 
     [Fact]
