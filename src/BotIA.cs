@@ -46,7 +46,6 @@ public class BotIA : MonoBehaviour{
     /// </summary>
     private float altura=0.35f,AuxTimepoAtender=1;
     public CajasFilas cajaFilas;
-    private int mapact;
     # endregion
     public void Start (){
         // Needs cajaFilas to be assigned already, through SetCajaFilas or the inspector.

@@ -15,7 +15,6 @@ public class ControlEcenas : MonoBehaviour {
     public Scrollbar LoadDeCarga;
     public Text LoadPorcentaje;
     public string nivel;
-    private float progress;
 
 
     /// <summary>
@@ -46,7 +45,6 @@ public class ControlEcenas : MonoBehaviour {
         while(!async.isDone )
         {
             LoadDeCarga.value=async.progress;
-            progress=async.progress*100;
             // Floor keeps the text whole: progress 0.456 shows as 45%.
             LoadPorcentaje.text=Mathf.Floor(async.progress *100)+"%";
             yield return 0;

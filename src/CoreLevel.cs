@@ -52,9 +52,6 @@ public class CoreLevel : MonoBehaviour
     public GameObject PanelGracias;
     public Text TextResultado;
 
-    private int AuxPause1 = 0;
-    private bool AuxPause2;
-
     public Slider MusicVolume;
     public Slider SoundVolume;
     //Guardado del nivel....
@@ -122,7 +119,6 @@ public class CoreLevel : MonoBehaviour
         GetComponent<IULevel>().LounchNoticia(preguntaJson[2]["NOTICIA"][precintencia.GetActualNivelCursando()]);
         //*****************Musica********************
 
-        PlayerPrefs.GetInt("SonidoMusica");
         if (PlayerPrefs.GetInt("SonidoMusica") == 0)
         {
             gameObject.GetComponent<AudioSource>().mute = true;
@@ -173,7 +169,7 @@ public class CoreLevel : MonoBehaviour
         List<GameObject> botEscena = tiendaModulos.GetBotEnEcena();
         if (botEscena.Count < maxBots)
         {
-            GameObject botBoy = Instantiate(PrefagBoy, tiendaModulos.GetPointSpanw().position, Quaternion.identity) as GameObject;
+            GameObject botBoy = Instantiate(PrefagBoy, tiendaModulos.GetPointSpanw().position, Quaternion.identity);
             botBoy.GetComponent<BotIA>().SetDestino(tiendaModulos.GetFilas()[botEscena.Count].position);
             botBoy.GetComponent<BotIA>().SetTiempoAtender(Random.Range(5, 10));
             VariablesBot(botBoy.GetComponent<BotIA>(),botBoy.GetComponent<BotHojaDeVida>());
@@ -181,7 +177,6 @@ public class CoreLevel : MonoBehaviour
             botBoy.GetComponent<BotIA>().SetIdEnArreglo(botEscena.Count);
             botBoy.GetComponent<BotIA>().SetCajaFilas(tiendaModulos);
             if (botEscena.Count == 0) { botBoy.GetComponent<BotIA>().SetTurno(true); }
-            botBoy.GetComponent<BotIA>().SetCore(this);
             botBoy.GetComponent<BotIA>().SetCore(this);
             int id =botBoy.GetComponent<BotIA>().GetIdCharacter();
             BotSkin botSkin = botBoy.GetComponent<BotSkin>();
@@ -390,8 +385,7 @@ public class CoreLevel : MonoBehaviour
     }
     public void realPause(bool a)
     {
-       float b =( a )? 0 : 1;
-        Time.timeScale = b;
+        Time.timeScale = a ? 0 : 1;
     }
 
     public void LoadDataHV(Hashtable HV)

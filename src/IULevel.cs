@@ -295,7 +295,7 @@ public class IULevel : MonoBehaviour {
 			GameOResultadosR[1].SetActive(false);
 			ImageResultados[1].SetActive(false);
 			SliderResultadosR[0].value = SliderPuntos.value;
-			TextResultadosR[0].text = TextPuntos.text+"";
+			TextResultadosR[0].text = TextPuntos.text;
 
 			gameObject.GetComponent<CoreLevel>().PlaySound2(5);
 
@@ -311,7 +311,7 @@ public class IULevel : MonoBehaviour {
 			GameOResultadosR[0].SetActive(false);
 			ImageResultados[0].SetActive(false);
 			SliderResultadosR[1].value = SliderPuntos.value;
-			TextResultadosR[1].text = TextPuntos.text+"";
+			TextResultadosR[1].text = TextPuntos.text;
 
 			gameObject.GetComponent<CoreLevel>().PlaySound2(4);
 		}
@@ -356,13 +356,13 @@ public class IULevel : MonoBehaviour {
 	}
 
 	public void ReloadIUPuntos(){
-		SliderPuntos.value = (float)Puntos;
+		SliderPuntos.value = Puntos;
 
-		TextPuntos.text = ""+Puntos+"%";
+		TextPuntos.text = Puntos+"%";
 	}
 
 	public void IntancieAniPuntos(int punto){		
-		GameObject a = (GameObject)Instantiate(PrefPuntosText, new Vector2(PivotePuntos.position.x,PivotePuntos.position.y),Quaternion.Euler(Vector3.zero));
+		GameObject a = Instantiate(PrefPuntosText, new Vector2(PivotePuntos.position.x,PivotePuntos.position.y),Quaternion.Euler(Vector3.zero));
 		a.transform.SetParent(PivotePuntos.transform,false);
 		string b = "";
 		if (punto >=0)
@@ -431,13 +431,13 @@ public class IULevel : MonoBehaviour {
 	}
 
 	public void ReloadIUClientes(){
-		SliderClientes.value = (float)Clientes;
+		SliderClientes.value = Clientes;
 
 		TextClientes.text = Clientes.ToString("C0", nfi);
 	}
 
 	public void IntancieAniClientes(int punto){		
-		GameObject a = (GameObject)Instantiate(PrefClientesText, new Vector2(PivoteClientes.position.x,PivoteClientes.position.y),Quaternion.Euler(Vector3.zero));
+		GameObject a = Instantiate(PrefClientesText, new Vector2(PivoteClientes.position.x,PivoteClientes.position.y),Quaternion.Euler(Vector3.zero));
 		a.transform.SetParent(PivoteClientes.transform,false);
 		string b = "";
 		if (punto >=0)
@@ -495,7 +495,6 @@ public class IULevel : MonoBehaviour {
 
 	public void Guardar(){
 		string[] x = personaDB.GetNivel().Split(","[0]);
-		int j=personaDB.GetActualNivelCursando();
 		int ArraApend = (int)ContAtrasAlertas;
 		string LevelResult="";
 		if (personaDB.GetActualNivelCursando() <= x.Length-1){

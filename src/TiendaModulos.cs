@@ -162,12 +162,7 @@ public class TiendaModulos : MonoBehaviour
                 gameObject.GetComponent<IULevel>().RestarClientes(GetPreciosCompraCajeros(a));
                 IdSelect = gameObject.GetComponent<IULevel>().GetMapaActual();
                 ComprarCajeroNew(a);
-                string[] aux = EstadoCajas;
-                string[] aux2 = aux;
-                int b = IdSelect;
-                int c = b;
-
-                aux[b] = aux2[c] + ","+a;
+                EstadoCajas[IdSelect] = EstadoCajas[IdSelect] + ","+a;
                 cajerosEnEscena[IdSelect]++;
                 panelVentaModulo.SetActive(false);
                 gameObject.GetComponent<CoreLevel>().realPause(false);
