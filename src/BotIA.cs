@@ -254,13 +254,13 @@ public class BotIA : MonoBehaviour{
     public void SetMuerte(bool _muerte){
         Muerte=_muerte;
     }
-    public void SetPuestoEnAlerta(bool _muerte){
+    public void SetPuestoEnAlerta(bool _PuestoEnAlerta){
         // Only true shows the canvas; false just clears the flag.
-        if(_muerte){
+        if(_PuestoEnAlerta){
             CanvasEnAlerta.GetComponent<Canvas>().enabled=true;
             CanvasEnAlerta.GetComponent<Animator>().SetBool("alerta",true);
         }
-		PuestoEnAlerta=_muerte;
+		PuestoEnAlerta=_PuestoEnAlerta;
     }
     public bool GetPuestoEnAlerta(){
         return PuestoEnAlerta;

@@ -164,18 +164,18 @@ public class CoreLevel : MonoBehaviour
 
     }
 
-    public void SpamPlayer(CajasFilas tiendaModulos)//PANTALLA, MODSOTRAR CUANTOS ON EN UN  LV
+    public void SpamPlayer(CajasFilas cajaFilas)//PANTALLA, MODSOTRAR CUANTOS ON EN UN  LV
     {
-        List<GameObject> botEscena = tiendaModulos.GetBotEnEcena();
+        List<GameObject> botEscena = cajaFilas.GetBotEnEcena();
         if (botEscena.Count < maxBots)
         {
-            GameObject botBoy = Instantiate(PrefagBoy, tiendaModulos.GetPointSpanw().position, Quaternion.identity);
-            botBoy.GetComponent<BotIA>().SetDestino(tiendaModulos.GetFilas()[botEscena.Count].position);
+            GameObject botBoy = Instantiate(PrefagBoy, cajaFilas.GetPointSpanw().position, Quaternion.identity);
+            botBoy.GetComponent<BotIA>().SetDestino(cajaFilas.GetFilas()[botEscena.Count].position);
             botBoy.GetComponent<BotIA>().SetTiempoAtender(Random.Range(5, 10));
             VariablesBot(botBoy.GetComponent<BotIA>(),botBoy.GetComponent<BotHojaDeVida>());
          
             botBoy.GetComponent<BotIA>().SetIdEnArreglo(botEscena.Count);
-            botBoy.GetComponent<BotIA>().SetCajaFilas(tiendaModulos);
+            botBoy.GetComponent<BotIA>().SetCajaFilas(cajaFilas);
             if (botEscena.Count == 0) { botBoy.GetComponent<BotIA>().SetTurno(true); }
             botBoy.GetComponent<BotIA>().SetCore(this);
             int id =botBoy.GetComponent<BotIA>().GetIdCharacter();

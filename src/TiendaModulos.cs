@@ -92,24 +92,24 @@ public class TiendaModulos : MonoBehaviour
         {
           
             IdSelect = i;
-            string[] tiendaModulos = cajeros[i].Split(',');//Obtenemos un array con los cajeros del mapa
-            for (int j = 0; j < tiendaModulos.Length; j++)
+            string[] cajerosMapa = cajeros[i].Split(',');//Obtenemos un array con los cajeros del mapa
+            for (int j = 0; j < cajerosMapa.Length; j++)
             {
                 if(t)
                 {
-                   ComprarCajeroNew(int.Parse(tiendaModulos[j]));
+                   ComprarCajeroNew(int.Parse(cajerosMapa[j]));
                    Debug.Log("Ctermina uno");
                 }
                 else
                 {
                     if (i == (cajeros.Length - 1))
                     {
-                        ComprarCajeroNew(int.Parse(tiendaModulos[j]));
+                        ComprarCajeroNew(int.Parse(cajerosMapa[j]));
                     }
                 }
             }
             EstadoCajas = cajeros;
-            cajerosEnEscena[i] = tiendaModulos.Length;
+            cajerosEnEscena[i] = cajerosMapa.Length;
         }
     }
     public List<CajasFilas> GetCajeros()
