@@ -18,8 +18,8 @@ public class AdminSkin : MonoBehaviour
 	
 	/// <summary>
 	/// There are five material pools per body part, one for each outfit set, selected by the number
-	/// passed to ConfigSkin. Every picker copies the first Tipo0 entry as its default, so the Tipo0
-	/// pools must never be empty.
+	/// passed to ConfigSkin. For a number outside 0 to 4, every picker but Mangas copies the first
+	/// Tipo0 entry, so those Tipo0 pools must not be empty.
 	/// </summary>
 	public Material[]
 		CabezaTipo0=new Material[0], CabezaTipo1=new Material[0], 
