@@ -19,7 +19,7 @@ public class UIDataPlayer : MonoBehaviour
     {
         if (Nombre != null)
         {
-            Nombre.text = "" + precintencia.GetNombre();
+            Nombre.text = precintencia.GetNombre();
         }
         RefreshUINivel();
         PanelInstruciones();
